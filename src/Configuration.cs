@@ -49,9 +49,9 @@ namespace setup
 
         public static Logger Log;
         public static XmlDocument SetupDirectivesXML;
-        public static InstallerCall Install = new InstallerCall();
+        public static InstallerCall Install;
         public static PreTestRegistry PreTestReg = new PreTestRegistry();
-        public static PreTestList PreTests = new PreTestList();
+        public static PreTestList PreTests;
 
         public static string defaultLanguage
         {
