@@ -11,7 +11,6 @@ namespace setup.Support
     /// </summary>
     public class PreInstallCheckFail : FormsBase
     {
-        private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Panel panel2;
         private System.Windows.Forms.Label PreInstallCheckFailBrief;
@@ -43,10 +42,9 @@ namespace setup.Support
         {
             Load_event(sender, e);
             this.Text = Configuration.InstallerConfiguration.Get("PRODUCT_TITLE");
-            XmlNode list = Configuration.getLangageRootNode(Configuration.defaultLanguage);
             foreach (Control control in new Control[] { NextButton, PreviousButton, CancelBtn, PreInstallCheckFailBrief, PreInstallCheckFailExplanation })
             {
-                XmlNode valueNode = Configuration.getSiblingNodeOnAttribute(list.FirstChild.FirstChild, "index", control.Name);
+                XmlNode valueNode = Configuration.getSiblingNodeOnAttribute(Configuration.getLanguageChild(), "index", control.Name);
                 control.Text = valueNode.Attributes.GetNamedItem("value").Value;
             }
         }
@@ -73,15 +71,6 @@ namespace setup.Support
         private void PreInstallCheckFail_FormClosing(object sender, FormClosingEventArgs e)
         {
             FormClosingEvent_event(sender, e);
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
