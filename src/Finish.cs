@@ -67,6 +67,7 @@ namespace setup
                 // user sees the message and the application is asked to exit.
                 MessageBox.Show("There was a problem executing the component installers ('" + ex.Message + "')", "Error");
                 Application.Exit();
+                return;
             }
 
             base.NextButton_event(sender, e);
@@ -84,9 +85,9 @@ namespace setup
 
             // Enable/Disable navigation buttons
             XmlNodeList Screens = Configuration.SetupDirectivesXML.GetElementsByTagName("SCREEN");
-            // Next is disabled when the dialog registry has nothing for the neighbouring screen
-            // name. Neighbours are looked up around the "License" entry of the first SCREEN
-            // element.
+            // A button is disabled when the dialog registry has nothing for the neighbouring screen
+            // name in the first SCREEN element. Next, which runs the installers, is looked up
+            // around the "License" entry, Previous around "Finish".
             String indexName = Configuration.getNextSiblingNodeOnName(Screens[0].ChildNodes, "License");
             Form nextForm = DialogRegistry.getNextDialog(indexName);
             if (nextForm == null)
@@ -94,7 +95,7 @@ namespace setup
                 NextButton.Enabled = false;
             }
 
-            indexName = Configuration.getPreviousSiblingNodeOnName(Screens[0].ChildNodes, "License");
+            indexName = Configuration.getPreviousSiblingNodeOnName(Screens[0].ChildNodes, "Finish");
             nextForm = DialogRegistry.getNextDialog(indexName);
             if (nextForm == null)
             {
@@ -121,6 +122,7 @@ namespace setup
             {
                 MessageBox.Show("List was null");
                 Application.Exit();
+                return;
             }
 
             try

@@ -59,17 +59,17 @@ namespace setup
 
                 // Enable/Disable navigation buttons
                 XmlNodeList Screens = Configuration.SetupDirectivesXML.GetElementsByTagName("SCREEN");
-                // Navigation neighbours are resolved around the "PreInstallCheck" entry of the
+                // Navigation neighbours are resolved around the "HttpPort" entry of the
                 // first SCREEN element. A button is disabled when no dialog is registered for its
                 // neighbour.
-                String indexName = Configuration.getNextSiblingNodeOnName(Screens[0].ChildNodes, "PreInstallCheck");
+                String indexName = Configuration.getNextSiblingNodeOnName(Screens[0].ChildNodes, "HttpPort");
                 Form nextForm = DialogRegistry.getNextDialog(indexName);
                 if (nextForm == null)
                 {
                     NextButton.Enabled = false;
                 }
 
-                indexName = Configuration.getPreviousSiblingNodeOnName(Screens[0].ChildNodes, "PreInstallCheck");
+                indexName = Configuration.getPreviousSiblingNodeOnName(Screens[0].ChildNodes, "HttpPort");
                 nextForm = DialogRegistry.getNextDialog(indexName);
                 if (nextForm == null)
                 {
@@ -92,6 +92,7 @@ namespace setup
             {
                 MessageBox.Show("List was null");
                 Application.Exit();
+                return;
             }
             try
             {

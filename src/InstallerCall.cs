@@ -100,13 +100,15 @@ namespace setup
 
                 Configuration.Log.write("Executing: " + filename + " " + installerArgs);
 
-                if (Configuration.InstallerConfiguration.Get("LAUNCH_INSTALLER") != "yes")
+                if (Configuration.InstallerConfiguration.Get("LAUNCH_INSTALLER") == "yes")
                 {
-                    Process process = System.Diagnostics.Process.Start(filename, installerArgs);
-                    // Blocks the calling thread until the package exits. The exit code is only
-                    // logged and never affects the run.
-                    process.WaitForExit();
-                    Configuration.Log.write("Exit code: " + process.ExitCode);
+                    using (Process process = System.Diagnostics.Process.Start(filename, installerArgs))
+                    {
+                        // Blocks the calling thread until the package exits. The exit code is only
+                        // logged and never affects the run.
+                        process.WaitForExit();
+                        Configuration.Log.write("Exit code: " + process.ExitCode);
+                    }
                 }
             }
             catch

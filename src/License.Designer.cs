@@ -26,6 +26,7 @@ namespace setup
             {
                 MessageBox.Show("List was null");
                 Application.Exit();
+                return;
             }
 
             try

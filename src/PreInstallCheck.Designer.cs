@@ -47,6 +47,7 @@ namespace setup
         private void executeTests()
         {
             this.Cursor = Cursors.WaitCursor;
+            bool hasPrevious = PreviousButton.Enabled;
 
             // Disable Next and Cancel buttons in order to prevent user from clicking
             NextButton.Enabled = false;
@@ -85,7 +86,7 @@ namespace setup
             }
 
             ReExecTests.Enabled = true;
-            PreviousButton.Enabled = true;
+            PreviousButton.Enabled = hasPrevious;
             CancelBtn.Enabled = true;
         }
 
@@ -203,7 +204,7 @@ namespace setup
                 MessageHeader = new ColumnHeader();
                 valueNode = Configuration.getSiblingNodeOnAttribute(Configuration.getLanguageChild(), "index", "PreTestMessageColumnHeader");
                 MessageHeader.Text = valueNode.Attributes.GetNamedItem("value").Value;
-                MessageHeader.Width = TestGrid.Width - StatusHeader.Width - ExpectedHeader.Width - TestNameHeader.Width - 5;
+                MessageHeader.Width = TestGrid.Width - StatusHeader.Width - TestNameHeader.Width - 5;
 
                 TestGrid.Columns.Add(TestNameHeader);
                 TestGrid.Columns.Add(StatusHeader);
@@ -384,6 +385,7 @@ namespace setup
             {
                 MessageBox.Show("List was null");
                 Application.Exit();
+                return;
             }
             try
             {

@@ -275,6 +275,27 @@ namespace SetupTests
         }
 
         [Fact]
+        public void AFailedInstallShowsTheErrorAndGoesNoFurther()
+        {
+            XmlNode screens = Configuration.SetupDirectivesXML.GetElementsByTagName("SCREEN")[0];
+            screens.AppendChild(Configuration.SetupDirectivesXML.CreateElement("License"));
+            Configuration.Install.InstallerData = new ArrayList();
+            FormsBase finish = Show("Finish");
+
+            // The timer answers the error message while it is up.
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                timer.Stop();
+                Application.OpenForms.Cast<Form>().First(form => !(form is FormsBase)).Close();
+            };
+            timer.Start();
+            Click(finish, "NextButton");
+
+            Assert.False(first.Visible);
+        }
+
+        [Fact]
         public void InstallerArgumentsAreQuotedButForTheUnquotedInstallFolder()
         {
             Configuration.InstallerConfiguration.Set("NAME", "a b");
