@@ -44,9 +44,9 @@ namespace setup
             FileHandle.Close();
         }
 
-        public void write(string cs)
+        public void write(string line)
         {
-            FileHandle.WriteLine(cs);
+            FileHandle.WriteLine(line);
             // Flushing after each line keeps written entries on disk if the process ends before
             // Close.
             FileHandle.Flush();

@@ -219,35 +219,35 @@ namespace setup
         /// <summary>
         /// Return the description of the test (Pass or Fail)
         /// </summary>
-        /// <param name="test"></param>
-        /// <param name="run"></param>
-        /// <param name="j"></param>
+        /// <param name="passed"></param>
+        /// <param name="tested"></param>
+        /// <param name="data"></param>
         /// <returns></returns>
-        private string getTestMessage(bool test, bool run, PreTestData j)
+        private string getTestMessage(bool passed, bool tested, PreTestData data)
         {
-            if (run == false)
+            if (tested == false)
             {
                 return "";
             }
             
 
-            if (!test)
+            if (!passed)
             {
-                return j.failMessage;
+                return data.failMessage;
             }
-            return j.passMessage;
+            return data.passMessage;
         }
 
         /// <summary>
         /// Get the expected value of the test
         /// </summary>
-        /// <param name="j"></param>
+        /// <param name="data"></param>
         /// <returns></returns>
-        private string getTestExpected(PreTestData j)
+        private string getTestExpected(PreTestData data)
         {
-            if (j.ShowExpected == true)
+            if (data.ShowExpected == true)
             {
-                return j.testValueDisplay;
+                return data.testValueDisplay;
             }
             return "";
         }
@@ -255,23 +255,23 @@ namespace setup
         /// <summary>
         /// Display either "Passed", "Failed", or "Not Recommended" depending on the result
         /// </summary>
-        /// <param name="test"></param>
-        /// <param name="run"></param>
-        /// <param name="recommended"></param>
+        /// <param name="passed"></param>
+        /// <param name="tested"></param>
+        /// <param name="critical"></param>
         /// <returns></returns>
-        private string getTestStatus(bool test, bool run, bool recommended)
+        private string getTestStatus(bool passed, bool tested, bool critical)
         {
             try
             {
-                if (!run)
+                if (!tested)
                 {
                     return "";
                 }
 
                 System.Xml.XmlNode valueNode;
-                if (!test)
+                if (!passed)
                 {
-                    if (recommended == false)
+                    if (critical == false)
                     {
                         valueNode = Configuration.getSiblingNodeOnAttribute(Configuration.getLanguageChild(), "index", "TestNotRecommended");
                     }
@@ -300,7 +300,7 @@ namespace setup
             InitializeTestReport();
             enableNextButton = true;
             string[] row;             // Columns of a report row
-            ListViewItem list;        // Row displayed in the report
+            ListViewItem item;        // Row displayed in the report
             foreach (PreTestData data in Configuration.PreTests.PreTestData)
             {
                 if (data.DisplayName.Length >= 1)
@@ -318,10 +318,10 @@ namespace setup
                     if (data.Show)
                     {
                         // Save result in a grid row
-                        list = new ListViewItem(row);
-                        list.ToolTipText = getTestMessage(data.isPassed, data.isTested, data);    // Set tooltip to final result message
+                        item = new ListViewItem(row);
+                        item.ToolTipText = getTestMessage(data.isPassed, data.isTested, data);    // Set tooltip to final result message
                         // Insert row in the report
-                        TestGrid.Items.Add(list);
+                        TestGrid.Items.Add(item);
                         TestGrid.Update();
                     }
                 }
