@@ -23,9 +23,7 @@ namespace setup
                 files.AddRange(System.IO.Directory.GetFiles(System.IO.Path.GetFullPath(dir), System.IO.Path.GetFileName(p)));
             }
 
-            string[] filesarray = new string[files.Count];
-            files.CopyTo(filesarray, 0);
-            return filesarray;
+            return files.ToArray();
         }
     }
 

@@ -21,7 +21,6 @@ namespace setup
         }
         private void AssignValuesToControls(System.Xml.XmlNode list, bool loadLicenseFile)
         {
-            string fileName = null;
             if (list == null)
             {
                 MessageBox.Show("List was null");
@@ -45,8 +44,7 @@ namespace setup
                 if (loadLicenseFile) 
                 {
                     valueNode = Configuration.getSiblingNodeOnAttribute(list.FirstChild.FirstChild, "index", "LicenseText");
-                    string path = valueNode.Attributes.GetNamedItem("value").Value;
-                    fileName = path;
+                    string fileName = valueNode.Attributes.GetNamedItem("value").Value;
                     LicenseText.LoadFile(fileName, RichTextBoxStreamType.RichText);
                 }
             }

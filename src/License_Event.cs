@@ -77,10 +77,9 @@ namespace setup
 
             NextButton.Select();
             XmlNodeList setupxmlList = Configuration.SetupDirectivesXML.GetElementsByTagName("SCREEN");
-            string name = Configuration.getNextSiblingNodeOnName(setupxmlList[0].ChildNodes, "License");
             // Next always starts disabled; only checking the accept box can enable it.
             NextButton.Enabled = false;
-            name = Configuration.getPreviousSiblingNodeOnName(setupxmlList[0].ChildNodes, "License");
+            string name = Configuration.getPreviousSiblingNodeOnName(setupxmlList[0].ChildNodes, "License");
             Form mycontainer = DialogRegistry.getNextDialog(name);
             // Previous is disabled when no dialog is registered for the screen before License in
             // the first SCREEN element.

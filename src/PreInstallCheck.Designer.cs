@@ -29,7 +29,6 @@ namespace setup
             setup.Tests.SetupTest test = Configuration.PreTestReg.getTest(data.TestName);
             test.executeTest(data); 
             bool passed = test.isPassed;
-            string Message = test.Message;
 
             // Record whether the test passed
             Configuration.PreTests.setTestStatus(data.TestName, passed);

@@ -26,7 +26,6 @@ namespace setup.Tests
         {
             string port = Configuration.InstallerConfiguration.Get(data.testValue);
             isPassed = !GetTcpConnections().ContainsKey(int.Parse(port));
-            Message = isPassed ? "Port " + port + " is free" : "Port " + port + " has TCP connections";
         }
     }
 }

@@ -9,7 +9,6 @@ namespace setup.Tests
         public override void executeTest(PreTestData data)
         {
             isPassed = !System.IO.File.Exists(data.testValue);
-            Message = isPassed ? "No earlier version found" : "Earlier version found: " + data.testValue;
         }
     }
 }
