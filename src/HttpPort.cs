@@ -165,7 +165,7 @@ namespace setup
                 {
                     throw new Exception("Value is below 1");
                 }
-                if (x > 65535)
+                if (x > System.Net.IPEndPoint.MaxPort)
                 {
                     throw new Exception("Value is above 65535");
                 }
